@@ -127,9 +127,9 @@ namespace BMS_SE
         }
 
         /// <summary>
-        /// Copies sf to df in 4096-byte pages and swaps each a[i] sound path for b[i]. A path that
-        /// straddles a page boundary is not matched. sf must exist and df should not, since
-        /// OpenWrite keeps any bytes past the written length.
+        /// Copies sf to df as one page and swaps each a[i] sound path for b[i], which is just as
+        /// long, so the map keeps its length. sf must exist and df should not, since OpenWrite
+        /// keeps any bytes past the written length.
         /// </summary>
         private void replace_bsp_node(string sf, string df)
         {
@@ -174,8 +174,8 @@ namespace BMS_SE
             {
                 isWriteString = false;
 
-                page = br.ReadBytes(4096);
-                page_string = System.Text.Encoding.Default.GetString(page);
+                page = br.ReadBytes((int)br.BaseStream.Length);
+                page_string = System.Text.Encoding.GetEncoding(28591).GetString(page);
 
                 for (i = 0; i < a.Length; i++)
                 {
@@ -188,11 +188,11 @@ namespace BMS_SE
                     }
                 }
 
-                // Pages with no match are written back byte for byte. Only matched pages go
-                // through the Default encoding round trip.
+                // Pages with no match are written back byte for byte. Matched pages go through
+                // Latin-1, which gives every byte value back as it was.
                 if (isWriteString)
                 {
-                    bw.Write(System.Text.Encoding.Default.GetBytes(page_string));
+                    bw.Write(System.Text.Encoding.GetEncoding(28591).GetBytes(page_string));
                 }
                 else
                 {
