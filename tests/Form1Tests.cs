@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -109,5 +110,143 @@ public class Form1Tests
         Assert.True(((Button)Member(form, "button3")).Enabled);
         Assert.False(((Button)Member(form, "button1")).Enabled);
         form.Close();
+    }
+
+    static readonly string[][] tram_paths =
+    {
+        new[] { "vo/inbound_tram/tram_01_goodmorning.wav", "NPC_Train.C0A0_TR_01_GOODMORNING_TEXTEX" },
+        new[] { "vo/inbound_tram/tram_02_thetimeis.wav", "NPC_Train.C0A0_TR_02_THETIMEIS_TEXTEX" },
+        new[] { "vo/inbound_tram/tram_03_thistrain.wav", "NPC_Train.C0A0_TR_03_THISTRAIN_TEXTEX" },
+        new[] { "vo/inbound_tram/tram_04_ifyouhave.wav", "NPC_Train.C0A0_TR_04_IFYOUHAVE_TEXTEX" },
+        new[] { "vo/inbound_tram/tram_05_dueto.wav", "NPC_Train.C0A0_TR_05_DUETO_TEXTEX" },
+        new[] { "vo/inbound_tram/tram_06_pleasekeep.wav", "NPC_Train.C0A0_TR_06_PLEASEKEEP_TEXTEX" },
+        new[] { "vo/inbound_tram/tram_07_areminder.wav", "NPC_Train.C0A0_TR_07_AREMINDER_TEXTEX" },
+        new[] { "vo/inbound_tram/tram_08_doyou.wav", "NPC_Train.C0A0_TR_08_DOYOU_TEXTEX" },
+        new[] { "vo/inbound_tram/tram_09_areminder.wav", "NPC_Train.C0A0_TR_09_AREMINDER_TEXTEX" },
+        new[] { "vo/inbound_tram/tram_10_nowarriving01.wav", "NPC_Train.C0A0_TR_10_NOWARRIVING01_TEXTEX" },
+    };
+
+    static readonly string[] maps = { "maps/bm_c0a0a.bsp", "maps/bm_c0a0b.bsp", "maps/bm_c0a0c.bsp" };
+
+    static readonly Dictionary<string, string> written = new Dictionary<string, string>
+    {
+        { "resource/closecaption_korean.dat", "closecaption_korean_" },
+        { "resource/closecaption_korean.txt", "closecaption_korean" },
+        { "resource/closecaption_koreana.dat", "closecaption_koreana_" },
+        { "resource/closecaption_koreana.txt", "closecaption_koreana" },
+        { "resource/bms_korean.txt", "bms_korean" },
+        { "resource/bms_koreana.txt", "bms_koreana" },
+        { "resource/credits_korean.txt", "credits_korean" },
+        { "resource/credits_koreana.txt", "credits_koreana" },
+        { "scripts/game_sounds_ambient_generic.txt", "game_sounds_ambient_generic" },
+    };
+
+    // A map of 10,240 bytes of every value, 0x80 and above included, with the ten tram paths
+    // (the second across offset 4096); swapped, it holds the caption names instead.
+    static byte[] Map(int seed, bool swapped)
+    {
+        byte[] map = Enumerable.Range(seed, 10240).Select(i => (byte)i).ToArray();
+        for (int i = 0; i < tram_paths.Length; i++)
+        {
+            byte[] name = System.Text.Encoding.ASCII.GetBytes(tram_paths[i][swapped ? 1 : 0]);
+            name.CopyTo(map, i == 1 ? 4080 : 200 + 600 * i);
+        }
+        return map;
+    }
+
+    // The game's stand-in: steam.inf, the three maps, and two of the files that Apply replaces.
+    static Dictionary<string, byte[]> FakeGame(string game)
+    {
+        Dictionary<string, byte[]> originals = new Dictionary<string, byte[]>
+        {
+            { "resource/bms_korean.txt", new byte[] { 1, 2, 3 } },
+            { "scripts/game_sounds_ambient_generic.txt", new byte[] { 4, 5 } },
+        };
+        for (int i = 0; i < maps.Length; i++)
+        {
+            originals[maps[i]] = Map(i, false);
+        }
+        Directory.CreateDirectory(Path.Combine(game, "maps"));
+        Directory.CreateDirectory(Path.Combine(game, "resource"));
+        Directory.CreateDirectory(Path.Combine(game, "scripts"));
+        File.WriteAllText(Path.Combine(game, "steam.inf"), "appID=218\r\n");
+        foreach (KeyValuePair<string, byte[]> file in originals)
+        {
+            File.WriteAllBytes(Path.Combine(game, file.Key), file.Value);
+        }
+        return originals;
+    }
+
+    // Form1 as Browse leaves it once the folder is accepted.
+    static Form1 Accepted(string game)
+    {
+        Form1 form = new Form1();
+        typeof(Form1).GetField("work_dir", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, game);
+        return form;
+    }
+
+    static void Apply(Form1 form)
+    {
+        Call(form, "button3_Click", null, EventArgs.Empty);
+    }
+
+    [Fact]
+    public void Apply_writes_the_resources_and_swaps_only_the_tram_paths_in_each_map()
+    {
+        string game = NewFolder();
+        Dictionary<string, byte[]> originals = FakeGame(game);
+        Form1 form = Accepted(game);
+
+        Apply(form);
+
+        Type resources = typeof(Form1).Assembly.GetType("BMS_SE.Properties.Resources");
+        foreach (KeyValuePair<string, string> file in written)
+        {
+            object resource = resources.GetProperty(file.Value, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            Assert.Equal((byte[])resource, File.ReadAllBytes(Path.Combine(game, file.Key)));
+        }
+        for (int i = 0; i < maps.Length; i++)
+        {
+            Assert.Equal(Map(i, true), File.ReadAllBytes(Path.Combine(game, maps[i])));
+        }
+        foreach (KeyValuePair<string, byte[]> file in originals)
+        {
+            Assert.Equal(file.Value, File.ReadAllBytes(Path.Combine(game, file.Key + ".bak")));
+        }
+        Assert.True(((Button)Member(form, "button2")).Enabled);
+    }
+
+    [Fact]
+    public void Restore_after_apply_puts_every_original_back_and_leaves_no_bak()
+    {
+        string game = NewFolder();
+        Dictionary<string, byte[]> originals = FakeGame(game);
+        Form1 form = Accepted(game);
+        Apply(form);
+
+        Call(form, "button2_Click", null, EventArgs.Empty);
+
+        foreach (KeyValuePair<string, byte[]> file in originals)
+        {
+            Assert.Equal(file.Value, File.ReadAllBytes(Path.Combine(game, file.Key)));
+        }
+        Assert.Empty(Directory.GetFiles(game, "*.bak", SearchOption.AllDirectories));
+        Assert.False(((Button)Member(form, "button2")).Enabled);
+    }
+
+    [Fact]
+    public void Apply_twice_keeps_the_untouched_originals_in_bak()
+    {
+        string game = NewFolder();
+        Dictionary<string, byte[]> originals = FakeGame(game);
+        Form1 form = Accepted(game);
+        Apply(form);
+
+        Apply(form);
+
+        foreach (KeyValuePair<string, byte[]> file in originals)
+        {
+            Assert.Equal(file.Value, File.ReadAllBytes(Path.Combine(game, file.Key + ".bak")));
+        }
     }
 }
