@@ -106,7 +106,7 @@ public class Form1Tests
         Call(form, "button1_Click", null, EventArgs.Empty);
         timer.Stop();
 
-        Assert.Equal(1, ((ListBox)Member(form, "listBox1")).Items.Count);
+        Assert.Single(((ListBox)Member(form, "listBox1")).Items);
         Assert.True(((Button)Member(form, "button3")).Enabled);
         Assert.False(((Button)Member(form, "button1")).Enabled);
         form.Close();
@@ -190,6 +190,14 @@ public class Form1Tests
         Call(form, "button3_Click", null, EventArgs.Empty);
     }
 
+    static void AssertOriginals(string game, Dictionary<string, byte[]> originals, string suffix)
+    {
+        foreach (KeyValuePair<string, byte[]> file in originals)
+        {
+            Assert.Equal(file.Value, File.ReadAllBytes(Path.Combine(game, file.Key + suffix)));
+        }
+    }
+
     [Fact]
     public void Apply_writes_the_resources_and_swaps_only_the_tram_paths_in_each_map()
     {
@@ -209,10 +217,7 @@ public class Form1Tests
         {
             Assert.Equal(Map(i, true), File.ReadAllBytes(Path.Combine(game, maps[i])));
         }
-        foreach (KeyValuePair<string, byte[]> file in originals)
-        {
-            Assert.Equal(file.Value, File.ReadAllBytes(Path.Combine(game, file.Key + ".bak")));
-        }
+        AssertOriginals(game, originals, ".bak");
         Assert.True(((Button)Member(form, "button2")).Enabled);
     }
 
@@ -226,10 +231,7 @@ public class Form1Tests
 
         Call(form, "button2_Click", null, EventArgs.Empty);
 
-        foreach (KeyValuePair<string, byte[]> file in originals)
-        {
-            Assert.Equal(file.Value, File.ReadAllBytes(Path.Combine(game, file.Key)));
-        }
+        AssertOriginals(game, originals, "");
         Assert.Empty(Directory.GetFiles(game, "*.bak", SearchOption.AllDirectories));
         Assert.False(((Button)Member(form, "button2")).Enabled);
     }
@@ -244,9 +246,6 @@ public class Form1Tests
 
         Apply(form);
 
-        foreach (KeyValuePair<string, byte[]> file in originals)
-        {
-            Assert.Equal(file.Value, File.ReadAllBytes(Path.Combine(game, file.Key + ".bak")));
-        }
+        AssertOriginals(game, originals, ".bak");
     }
 }
