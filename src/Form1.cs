@@ -214,7 +214,7 @@ namespace BMS_SE
             // The order must match dest[3]..dest[11], because entry i is written to dest[i + 3].
             // Names ending in '_' go to the .dat files. The maps (indices 0-2) have no entry here;
             // replace_bsp_node builds them.
-            byte[][] za_dope = new byte[][] {
+            byte[][] resource_data = new byte[][] {
             Resources.closecaption_korean_,
             Resources.closecaption_korean,
             Resources.closecaption_koreana_,
@@ -263,13 +263,13 @@ namespace BMS_SE
                 }
             }
 
-            for (i = 0; i < za_dope.Length; i++)
+            for (i = 0; i < resource_data.Length; i++)
             {
                 // The target was deleted above or never existed. OpenWrite therefore makes a new
                 // file, and no old bytes remain after the resource.
-                BinaryWriter def = new BinaryWriter(dest[i + 3].OpenWrite());
-                def.Write(za_dope[i]);
-                def.Close();
+                BinaryWriter bw = new BinaryWriter(dest[i + 3].OpenWrite());
+                bw.Write(resource_data[i]);
+                bw.Close();
             }
         }
 
