@@ -127,36 +127,36 @@ namespace BMS_SE
         }
 
         /// <summary>
-        /// Copies sf to df as one page and swaps each a[i] sound path for b[i], which is just as
-        /// long, so the map keeps its length. sf must exist and df should not, since OpenWrite
-        /// keeps any bytes past the written length.
+        /// Copies sf to df as one page and swaps each sound_paths[i] for caption_names[i], which is
+        /// just as long, so the map keeps its length. sf must exist and df should not, since
+        /// OpenWrite keeps any bytes past the written length.
         /// </summary>
         private void replace_bsp_node(string sf, string df)
         {
-            string[] a = new string[10];
-            string[] b = new string[10];
+            string[] sound_paths = new string[10];
+            string[] caption_names = new string[10];
 
-            a[0] = @"vo/inbound_tram/tram_01_goodmorning.wav";
-            a[1] = @"vo/inbound_tram/tram_02_thetimeis.wav";
-            a[2] = @"vo/inbound_tram/tram_03_thistrain.wav";
-            a[3] = @"vo/inbound_tram/tram_04_ifyouhave.wav";
-            a[4] = @"vo/inbound_tram/tram_05_dueto.wav";
-            a[5] = @"vo/inbound_tram/tram_06_pleasekeep.wav";
-            a[6] = @"vo/inbound_tram/tram_07_areminder.wav";
-            a[7] = @"vo/inbound_tram/tram_08_doyou.wav";
-            a[8] = @"vo/inbound_tram/tram_09_areminder.wav";
-            a[9] = @"vo/inbound_tram/tram_10_nowarriving01.wav";
+            sound_paths[0] = @"vo/inbound_tram/tram_01_goodmorning.wav";
+            sound_paths[1] = @"vo/inbound_tram/tram_02_thetimeis.wav";
+            sound_paths[2] = @"vo/inbound_tram/tram_03_thistrain.wav";
+            sound_paths[3] = @"vo/inbound_tram/tram_04_ifyouhave.wav";
+            sound_paths[4] = @"vo/inbound_tram/tram_05_dueto.wav";
+            sound_paths[5] = @"vo/inbound_tram/tram_06_pleasekeep.wav";
+            sound_paths[6] = @"vo/inbound_tram/tram_07_areminder.wav";
+            sound_paths[7] = @"vo/inbound_tram/tram_08_doyou.wav";
+            sound_paths[8] = @"vo/inbound_tram/tram_09_areminder.wav";
+            sound_paths[9] = @"vo/inbound_tram/tram_10_nowarriving01.wav";
 
-            b[0] = @"NPC_Train.C0A0_TR_01_GOODMORNING_TEXTEX";
-            b[1] = @"NPC_Train.C0A0_TR_02_THETIMEIS_TEXTEX";
-            b[2] = @"NPC_Train.C0A0_TR_03_THISTRAIN_TEXTEX";
-            b[3] = @"NPC_Train.C0A0_TR_04_IFYOUHAVE_TEXTEX";
-            b[4] = @"NPC_Train.C0A0_TR_05_DUETO_TEXTEX";
-            b[5] = @"NPC_Train.C0A0_TR_06_PLEASEKEEP_TEXTEX";
-            b[6] = @"NPC_Train.C0A0_TR_07_AREMINDER_TEXTEX";
-            b[7] = @"NPC_Train.C0A0_TR_08_DOYOU_TEXTEX";
-            b[8] = @"NPC_Train.C0A0_TR_09_AREMINDER_TEXTEX";
-            b[9] = @"NPC_Train.C0A0_TR_10_NOWARRIVING01_TEXTEX";
+            caption_names[0] = @"NPC_Train.C0A0_TR_01_GOODMORNING_TEXTEX";
+            caption_names[1] = @"NPC_Train.C0A0_TR_02_THETIMEIS_TEXTEX";
+            caption_names[2] = @"NPC_Train.C0A0_TR_03_THISTRAIN_TEXTEX";
+            caption_names[3] = @"NPC_Train.C0A0_TR_04_IFYOUHAVE_TEXTEX";
+            caption_names[4] = @"NPC_Train.C0A0_TR_05_DUETO_TEXTEX";
+            caption_names[5] = @"NPC_Train.C0A0_TR_06_PLEASEKEEP_TEXTEX";
+            caption_names[6] = @"NPC_Train.C0A0_TR_07_AREMINDER_TEXTEX";
+            caption_names[7] = @"NPC_Train.C0A0_TR_08_DOYOU_TEXTEX";
+            caption_names[8] = @"NPC_Train.C0A0_TR_09_AREMINDER_TEXTEX";
+            caption_names[9] = @"NPC_Train.C0A0_TR_10_NOWARRIVING01_TEXTEX";
 
             FileInfo source = new FileInfo(sf);
             FileInfo dest = new FileInfo(df);
@@ -177,13 +177,13 @@ namespace BMS_SE
                 page = br.ReadBytes((int)br.BaseStream.Length);
                 page_string = System.Text.Encoding.GetEncoding(28591).GetString(page);
 
-                for (i = 0; i < a.Length; i++)
+                for (i = 0; i < sound_paths.Length; i++)
                 {
-                    // Each a[i] is also used as a regex pattern, so its dots match any character.
-                    // b[i] holds no '$', so the replacement is taken literally.
-                    if (page_string.Contains(a[i]))
+                    // Each sound_paths[i] is also used as a regex pattern, so its dots match any
+                    // character. caption_names[i] holds no '$', so the replacement is taken literally.
+                    if (page_string.Contains(sound_paths[i]))
                     {
-                        page_string = Regex.Replace(page_string, a[i], b[i]);
+                        page_string = Regex.Replace(page_string, sound_paths[i], caption_names[i]);
                         isWriteString = true;
                     }
                 }
