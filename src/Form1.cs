@@ -164,7 +164,7 @@ namespace BMS_SE
             BinaryReader br = new BinaryReader(source.OpenRead());
             BinaryWriter bw = new BinaryWriter(dest.OpenWrite());
 
-            byte[] page = new byte[4096];
+            byte[] page;
             string page_string;
 
             int i;
@@ -175,7 +175,7 @@ namespace BMS_SE
                 isWriteString = false;
 
                 page = br.ReadBytes((int)br.BaseStream.Length);
-                page_string = System.Text.Encoding.GetEncoding(28591).GetString(page);
+                page_string = Encoding.GetEncoding(28591).GetString(page);
 
                 for (i = 0; i < sound_paths.Length; i++)
                 {
@@ -192,7 +192,7 @@ namespace BMS_SE
                 // Latin-1, which gives every byte value back as it was.
                 if (isWriteString)
                 {
-                    bw.Write(System.Text.Encoding.GetEncoding(28591).GetBytes(page_string));
+                    bw.Write(Encoding.GetEncoding(28591).GetBytes(page_string));
                 }
                 else
                 {
